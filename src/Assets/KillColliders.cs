@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class KillColliders : MonoBehaviour {
+    void OnTriggerEnter(Collider other) {
+        Destroy(other.gameObject);
+    }
+}
