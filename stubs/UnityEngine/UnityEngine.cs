@@ -170,7 +170,6 @@ public class MonoBehaviour : Component {
             if (Time.time >= due) Resume(routine);
         }
     }
-
 }
 
 public class WaitForSeconds(float seconds) {
