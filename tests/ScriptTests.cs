@@ -47,7 +47,7 @@ public class ScriptTests {
         Convey belt = Make<Convey>();
         belt.item = Make<Rigidbody>();
         belt.length = belt.velocity = 1.5f;
-        belt.separation = 1;
+        belt.separation = 2;
         Run(2);
         Rigidbody first = Last();
         Input.Press("Vertical");
@@ -55,7 +55,7 @@ public class ScriptTests {
         Near(new Vector3(0, 1.5f, 0), first.transform.localPosition);
         Input.Release("Vertical");
         Input.Press("Jump");
-        Run(1);
+        Run(3);
         Assert.False(first.isKinematic);
         Assert.Equal(4, Engine.objects.Count);
     }
@@ -74,6 +74,7 @@ public class ScriptTests {
         Input.Press(KeyCode.Return);
         Run(1);
         Assert.Equal(" False False False", Shown(box));
+        box.ShowMessage([]);
     }
 
     [Fact]

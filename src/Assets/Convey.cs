@@ -23,8 +23,7 @@ public class Convey : MonoBehaviour {
             }
             gap += step;
 
-            Rigidbody first = queue.Peek();
-            if (first.transform.localPosition.magnitude > length) {
+            if (queue.TryPeek(out Rigidbody first) && first.transform.localPosition.magnitude > length) {
                 queue.Dequeue();
                 first.isKinematic = false;
             }

@@ -51,7 +51,7 @@ public class DialogueBox : MonoBehaviour {
         int dialogueLength = DialogueStrings.Length;
         int currentDialogueIndex = 0;
 
-        while (currentDialogueIndex < dialogueLength || _isStringBeingRevealed == false) {
+        while (currentDialogueIndex < dialogueLength) {
             //check to see if there is still text to reveal, if not break
             if (!_isStringBeingRevealed) {
                 _isStringBeingRevealed = true;
